@@ -1,0 +1,39 @@
+using Avalonia;
+using Avalonia.Media;
+using Avalonia.Input;
+using Avalonia.Layout;
+using Avalonia.Controls;
+using Avalonia.Platform;
+using Avalonia.Markup.Xaml;
+using Avalonia.Markup.Xaml.Templates;
+
+namespace PtzJoystickControl.Gui.Views;
+
+public class InputCommandView : UserControl
+{
+    /// <summary>
+    /// Set only by InitializeComponent(bool); stays null if the XAML name scope lacks a
+    /// "CommandParamContentControl" element.
+    /// </summary>
+    internal ContentControl CommandParamContentControl;
+    
+    public InputCommandView()
+    {
+        this.InitializeComponent();
+    }
+
+    private void InitializeComponent()
+    {
+        AvaloniaXamlLoader.Load(this);
+    }
+    /// <summary>
+    /// Looking the control up after loading is required because the name scope exists only once the
+    /// XAML is loaded.
+    /// </summary>
+    public void InitializeComponent(bool loadXaml = true)
+    {
+        if (loadXaml) AvaloniaXamlLoader.Load(this);
+        CommandParamContentControl = 
+            this.FindNameScope()?.Find<ContentControl>("CommandParamContentControl");
+    }
+}
