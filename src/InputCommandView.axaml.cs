@@ -6,6 +6,7 @@ using Avalonia.Controls;
 using Avalonia.Platform;
 using Avalonia.Markup.Xaml;
 using Avalonia.Markup.Xaml.Templates;
+using PtzJoystickControl.Gui.ViewModels;
 
 namespace PtzJoystickControl.Gui.Views;
 
@@ -19,7 +20,23 @@ public class InputCommandView : UserControl
     
     public InputCommandView()
     {
-        this.InitializeComponent();
+        this.InitializeComponent(true);
+    }
+
+    /// <summary>
+    /// The parameter template is picked by the command: build it anew when the command changes.
+    /// </summary>
+    protected override void OnDataContextChanged(System.EventArgs e)
+    {
+        base.OnDataContextChanged(e);
+        if (DataContext is InputViewModel input)
+            input.PropertyChanged += (_, args) =>
+            {
+                if (args.PropertyName != nameof(InputViewModel.SelectedCommand)) return;
+                var template = CommandParamContentControl.ContentTemplate;
+                CommandParamContentControl.ContentTemplate = null;
+                CommandParamContentControl.ContentTemplate = template;
+            };
     }
 
     private void InitializeComponent()
