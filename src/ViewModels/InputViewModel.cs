@@ -46,10 +46,11 @@ public class InputViewModel : ViewModelBase
         get => selectedCommand;
         set
         {
-            if (!Set(ref selectedCommand, value)) return;
+            if (selectedCommand == value) return;
             CommandDirection = 1;
-            drive = default;
             CommandValue = value is DynamicCommand ? value.Values[^1] : value?.Values[0] ?? 0;
+            drive = default;
+            Set(ref selectedCommand, value);
             OnPropertyChanged(nameof(IsCleared));
             OnPropertyChanged(nameof(ShowSecondCommand));
         }

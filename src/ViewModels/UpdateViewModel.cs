@@ -10,7 +10,17 @@ public class UpdateViewModel(string newVersion, string url)
 {
     public string NewVersion => newVersion;
 
-    public void Download() => Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
+    public void Download()
+    {
+        try
+        {
+            Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
+        }
+        catch (Exception e)
+        {
+            Trace.WriteLine($"Could not open {url}: {e.Message}");
+        }
+    }
 
     /// <summary>
     /// Asks the releases address for the latest release; null when it is not newer than this build.
