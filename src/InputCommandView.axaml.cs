@@ -23,9 +23,7 @@ public class InputCommandView : UserControl
         this.InitializeComponent(true);
     }
 
-    /// <summary>
-    /// The parameter template is picked by the command: build it anew when the command changes.
-    /// </summary>
+    /// <summary>The parameter template depends on the command: build it anew when that changes.</summary>
     protected override void OnDataContextChanged(System.EventArgs e)
     {
         base.OnDataContextChanged(e);

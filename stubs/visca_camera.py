@@ -1,7 +1,6 @@
 #!/usr/bin/env python3
-"""Stand-in for a VISCA over IP camera: listens on 127.0.0.1, UDP and TCP, on the port given,
-prints each command it gets (the 8-byte header apart) and answers ACK and completion.
-Usage: visca_camera.py PORT"""
+"""Stand-in for a VISCA over IP camera. Usage: visca_camera.py PORT
+Listens on 127.0.0.1, UDP and TCP; prints each command (the header apart); answers ACK and completion."""
 import socket, sys, threading
 
 port = int(sys.argv[1])
@@ -31,7 +30,6 @@ def accept():
         threading.Thread(target=serve_tcp, args=(tcp.accept()[0],), daemon=True).start()
 
 threading.Thread(target=accept, daemon=True).start()
-print(f"camera listening on 127.0.0.1:{port} (UDP and TCP)", flush=True)
 while True:
     data, sender = udp.recvfrom(1024)
     answer(data, lambda reply: udp.sendto(reply, sender))

@@ -18,6 +18,7 @@ public sealed class CameraPeer : IDisposable
 {
     private readonly UdpClient udp = new(new IPEndPoint(IPAddress.Loopback, 0));
     private readonly TcpListener tcp = new(IPAddress.Loopback, 0);
+    private Task<TcpClient>? accepted;
     private NetworkStream? stream;
 
     public CameraPeer() => tcp.Start();
@@ -26,28 +27,24 @@ public sealed class CameraPeer : IDisposable
     {
         using var timeout = new CancellationTokenSource(5000);
         var bytes = new byte[length];
-        if (stream == null)
+        if (accepted == null)
         {
             var datagram = await udp.ReceiveAsync(timeout.Token);
             await udp.SendAsync(new byte[] { 0x90, 0x41, 0xFF }, datagram.RemoteEndPoint, timeout.Token);
             return Convert.ToHexString(datagram.Buffer);
         }
+        stream ??= (await accepted).GetStream();
         await stream.ReadExactlyAsync(bytes, timeout.Token);
         return Convert.ToHexString(bytes);
     }
 
-    public async Task<CameraViewModel> AddTo(CamerasViewModel cameras, Protocol protocol = Protocol.UDP)
+    public CameraViewModel AddTo(CamerasViewModel cameras, Protocol protocol = Protocol.UDP)
     {
         cameras.AddCamera();
         var camera = cameras.SelectedCamera = cameras.Cameras.Last();
         var port = (protocol == Protocol.UDP ? udp.Client : tcp.Server).LocalEndPoint;
         (camera.IPAddress, camera.Port, camera.Protocol) = ("127.0.0.1", ((IPEndPoint)port!).Port, protocol);
-        if (protocol == Protocol.TCP)
-        {
-            camera.Camera.Tilt(0, 1);
-            stream = (await tcp.AcceptTcpClientAsync()).GetStream();
-            await Receive(9);
-        }
+        if (protocol == Protocol.TCP) accepted = tcp.AcceptTcpClientAsync();
         return camera;
     }
 
@@ -68,7 +65,7 @@ public class CameraTests
         var cameras = ((MainWindowViewModel)window.DataContext!).CamerasViewModel;
         window.GetVisualDescendants().OfType<Button>().Single(b => b.Content is "Add").Command!.Execute(null);
         using var peer = new CameraPeer();
-        var second = await peer.AddTo(cameras);
+        var second = peer.AddTo(cameras);
         Assert.Equal(["Camera 1", "Camera 2"], cameras.Cameras.Select(c => c.Name));
 
         Commands.All(cameras).OfType<DynamicCommand>().First().Execute(1, 3);
@@ -83,30 +80,25 @@ public class CameraTests
     }
 
     [Fact]
-    public async Task SendsPanTiltZoomOverUdpWithHeader()
+    public async Task SendsWithHeaderOverUdpAndKeepsTheIntervalOverTcp()
     {
         var cameras = new CamerasViewModel();
         var commands = Commands.All(cameras).OfType<DynamicCommand>().ToArray();
         using var peer = new CameraPeer();
-        (await peer.AddTo(cameras)).UseHeader = true;
+        peer.AddTo(cameras).UseHeader = true;
         commands[0].Execute(1, 5);
         Assert.Equal("01000009000000018101060105010203FF", await peer.Receive(17));
         commands[1].Execute(-1, 4);
         commands[2].Execute(1, 7);
         Assert.Equal("01000009000000028101060105040201FF", await peer.Receive(17));
         Assert.Equal("01000006000000038101040727FF", await peer.Receive(14));
-    }
 
-    [Fact]
-    public async Task KeepsTheIntervalOverTcpAndSendsTheLatestCommand()
-    {
-        var cameras = new CamerasViewModel();
-        var pan = Commands.All(cameras).OfType<DynamicCommand>().First();
-        using var peer = new CameraPeer();
-        (await peer.AddTo(cameras, Protocol.TCP)).SendWaitTime = 300;
+        peer.AddTo(cameras, Protocol.TCP).SendWaitTime = 300;
+        commands[0].Execute(1, 9);
+        Assert.Equal("8101060109010203FF", await peer.Receive(9));
         var interval = System.Diagnostics.Stopwatch.StartNew();
-        pan.Execute(1, 9);
-        pan.Execute(0, 1);
+        commands[0].Execute(1, 5);
+        commands[0].Execute(0, 1);
         Assert.Equal("8101060101010303FF", await peer.Receive(9));
         Assert.True(interval.ElapsedMilliseconds > 200);
     }

@@ -94,15 +94,8 @@ public class Camera
                     await socket.ConnectAsync(IPAddress, Port);
                     _ = Receive(socket);
                 }
-                var packet = UseHeader ? new byte[8 + command.Length] : command;
-                if (UseHeader)
-                {
-                    packet[0] = 1;
-                    BinaryPrimitives.WriteUInt16BigEndian(packet.AsSpan(2), (ushort)command.Length);
-                    BinaryPrimitives.WriteUInt32BigEndian(packet.AsSpan(4), ++sequence);
-                    command.CopyTo(packet, 8);
-                }
-                await socket.SendAsync(packet);
+                await socket.SendAsync(UseHeader ? [1, 0, 0, (byte)command.Length,
+                    .. BitConverter.GetBytes(BinaryPrimitives.ReverseEndianness(++sequence)), .. command] : command);
             }
             catch (Exception e)
             {
@@ -118,11 +111,10 @@ public class Camera
         {
             while (await receiving.ReceiveAsync(new byte[64]) > 0) SetConnected(true);
         }
-        catch (Exception e) when (receiving == socket)
+        catch (Exception e)
         {
-            Trace.WriteLine($"{Name}: receive failed: {e.Message}");
+            if (receiving == socket) Trace.WriteLine($"{Name}: receive failed: {e.Message}");
         }
-        catch (Exception) { }
         if (receiving == socket) Disconnect();
     }
 

@@ -4,9 +4,7 @@ using Avalonia.Threading;
 
 namespace PtzJoystickControl.Gui.ViewModels;
 
-/// <summary>
-/// Collects everything written to Trace, Avalonia's own log included.
-/// </summary>
+/// <summary>Collects everything written to Trace, Avalonia's own log included.</summary>
 public class LogViewModel : ViewModelBase
 {
     private readonly StringBuilder log = new();

@@ -22,9 +22,7 @@ public class UpdateViewModel(string newVersion, string url)
         }
     }
 
-    /// <summary>
-    /// Asks the releases address for the latest release; null when it is not newer than this build.
-    /// </summary>
+    /// <summary>Asks for the latest release; null when it is not newer than this build.</summary>
     public static async Task<UpdateViewModel?> Check(string address)
     {
         using var http = new HttpClient();

@@ -1,6 +1,6 @@
-// Stand-in for a gamepad (there is none here): a .NET startup hook (DOTNET_STARTUP_HOOKS) that attaches an
-// SDL3 virtual joystick, 4 axes and 8 buttons, to the program's own SDL and sets it from lines on the
-// program's standard input: "axis N value" (value -1..1) and "button N 0|1".
+// Stand-in for a gamepad (none here): a startup hook (DOTNET_STARTUP_HOOKS) that attaches an SDL3 virtual
+// joystick, 4 axes and 8 buttons, to the program's own SDL and sets it from the program's standard input:
+// "axis N value" (-1..1) and "button N 0|1".
 using System;
 using System.Threading;
 using SDL;
@@ -18,19 +18,15 @@ internal class StartupHook
         SDL_Init(SDL_InitFlags.SDL_INIT_JOYSTICK);
         SDL_INIT_INTERFACE(out SDL_VirtualJoystickDesc desc);
         (desc.naxes, desc.nbuttons) = (4, 8);
-        fixed (byte* name = "Virtual Gamepad"u8)
+        fixed (byte* name = "Virtual Gamepad"u8) desc.name = name;
+        var joystick = (nint)SDL_OpenJoystick(SDL_AttachVirtualJoystick(&desc));
+        new Thread(() =>
         {
-            desc.name = name;
-            var joystick = (nint)SDL_OpenJoystick(SDL_AttachVirtualJoystick(&desc));
-            new Thread(() =>
-            {
-                while (Console.ReadLine() is { } line)
-                    if (line.Split(' ') is [var kind, var index, var value])
-                        if (kind == "axis")
-                            SDL_SetJoystickVirtualAxis((SDL_Joystick*)joystick, int.Parse(index), (short)(double.Parse(value) * 32767));
-                        else
-                            SDL_SetJoystickVirtualButton((SDL_Joystick*)joystick, int.Parse(index), value == "1");
-            }) { IsBackground = true }.Start();
-        }
+            while (Console.ReadLine() is { } line)
+                if (line.Split(' ') is ["axis", var axis, var value])
+                    SDL_SetJoystickVirtualAxis((SDL_Joystick*)joystick, int.Parse(axis), (short)(double.Parse(value) * 32767));
+                else if (line.Split(' ') is ["button", var button, var down])
+                    SDL_SetJoystickVirtualButton((SDL_Joystick*)joystick, int.Parse(button), down == "1");
+        }) { IsBackground = true }.Start();
     }
 }
