@@ -61,7 +61,7 @@ public class GamepadTests
         Assert.Contains("Max speed", Shown(axis));
         axis.SelectedCommand = commands[3];
         Assert.Contains("Trigger", Shown(axis));
-        Assert.True(View(axis.SecondInputdiewModel).IsEffectivelyVisible);
+        Assert.True(View(axis.SecondInputViewModel).IsEffectivelyVisible);
         button.SelectedCommand = commands[0];
         Assert.Contains("Speed", Shown(button));
         button.SelectedCommand = commands[3];

@@ -19,7 +19,7 @@ public class InputViewModel : ViewModelBase
         if (isAxis)
         {
             deadZone = 0.1;
-            SecondInputdiewModel = new InputViewModel("", false, commands);
+            SecondInputViewModel = new InputViewModel("", false, commands);
         }
     }
 
@@ -28,7 +28,7 @@ public class InputViewModel : ViewModelBase
     public Command[] Commands { get; }
 
     /// <summary>For an axis with a static command: the command of the other direction, fed like a button.</summary>
-    public InputViewModel? SecondInputdiewModel { get; }
+    public InputViewModel? SecondInputViewModel { get; }
 
     public double MinValue => IsAxis ? -1 : 0;
     public double MaxValue => 1;
@@ -98,7 +98,7 @@ public class InputViewModel : ViewModelBase
         if (state == trigger) return;
         trigger = state;
         var triggerDirection = IsAxis ? CommandDirection * 2 - 1 : 1;
-        if (SecondInputdiewModel != null) SecondInputdiewModel.RawInputValue = state == -triggerDirection ? 1 : 0;
+        if (SecondInputViewModel != null) SecondInputViewModel.RawInputValue = state == -triggerDirection ? 1 : 0;
         if (state == triggerDirection && SelectedCommand is StaticCommand command)
         {
             command.Execute(CommandValue);
