@@ -30,9 +30,9 @@ public class GamepadTests
     public void ListsGamepadsAndTheirInputs()
     {
         var gamepads = new GamepadsViewModel([]);
-        var id = Attach("Pad J7");
+        var id = Attach("Test Pad");
         gamepads.Poll();
-        var pad = gamepads.SelectedGamepadInfo = gamepads.AvailableGamepads.Single(g => g.Description == "Pad J7");
+        var pad = gamepads.SelectedGamepadInfo = gamepads.AvailableGamepads.Single(g => g.Description == "Test Pad");
         Assert.Equal(["Axis 0", "Axis 1", "Button 0"], gamepads.InputViewModels.Select(i => i.Name));
         Move(id, -32768);
         gamepads.Poll();
